@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using SpecialGears.Example;
+using TaleWorlds.CampaignSystem;
 using TaleWorlds.Core;
 using Xunit;
 
@@ -35,6 +36,41 @@ namespace SpecialGears.Tests
         public void OtherGameTypeGetsNoBehaviour()
         {
             Assert.Empty(Program.StartGame(Program.LoadModule(), new OtherGame(), 10000).Behaviors);
+        }
+
+        [Fact]
+        public void Recruit5PaysAndAddsFiveGuards()
+        {
+            string output = Run(6000, "1\n");
+            Assert.Contains("You paid 5000 denars for 5 Veteran Guaurds.\nGold: 1000\nTroops:\n  5 Veteran Guard\n", output);
+            Assert.Contains("2. Recruit 10 Veteran Guards (10000{GOLD_ICON}) (disabled)\n", output);
+        }
+
+        [Fact]
+        public void Recruit10PaysAndAddsTenGuards()
+        {
+            Assert.Contains("You paid 10000 denars for 10 Veteran Guaurds.\nGold: 0\nTroops:\n  10 Veteran Guard\n", Run(10000, "2\n"));
+        }
+
+        [Fact]
+        public void DisabledOptionRunsNothing()
+        {
+            Assert.Contains("That option is disabled.\nGold: 6000\nTroops:\n1.", Run(6000, "2\n"));
+        }
+
+        // Gold can change between the menu and the click.
+        [Fact]
+        public void RecruitWithGoldShortPaysNothingAndAddsNoTroop()
+        {
+            StringWriter output = new StringWriter();
+            Console.SetOut(output);
+            SpecialGears_Shop_Behaviour behaviour = (SpecialGears_Shop_Behaviour)Program.StartGame(Program.LoadModule(), new Campaign(), 9999).Behaviors[0];
+            behaviour.AddEliteCohort();
+            Hero.MainHero.ChangeHeroGold(-5000);
+            behaviour.AddSimpleCohort();
+            Assert.Equal("Not enough denars.\nNot enough denars.\n", output.ToString().Replace("\r", ""));
+            Assert.Equal(4999, Hero.MainHero.Gold);
+            Assert.Empty(MobileParty.MainParty.MemberRoster);
         }
 
         private class OtherGame : GameType
