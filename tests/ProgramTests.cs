@@ -1,5 +1,9 @@
 using System;
+using System.Globalization;
 using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Text.RegularExpressions;
 using SpecialGears.Example;
 using TaleWorlds.CampaignSystem;
 using TaleWorlds.Core;
@@ -71,6 +75,23 @@ namespace SpecialGears.Tests
             Assert.Equal("Not enough denars.\nNot enough denars.\n", output.ToString().Replace("\r", ""));
             Assert.Equal(4999, Hero.MainHero.Gold);
             Assert.Empty(MobileParty.MainParty.MemberRoster);
+        }
+
+        // The stock is read from the ids in the mod's code, in its order, each named from its id.
+        [Fact]
+        public void ArmouryTradesTenOfEachItemWithTheCurrentTown()
+        {
+            string code = File.ReadAllText(Path.Combine(TestsFolder(), "..", "src", "SpecialGears_Shop.cs"));
+            string[] stock = Regex.Matches(code, @"GetObject<ItemObject>\(""(\w+)""\)")
+                .Select(id => "10 " + CultureInfo.InvariantCulture.TextInfo.ToTitleCase(id.Groups[1].Value.Replace("ks_", "").Replace('_', ' ')))
+                .ToArray();
+            Assert.Equal(46, stock.Length);
+            Assert.Contains("\nTrade with Ravenhold\n" + string.Join("\n", stock) + "\nGold: 0\n", Run(0, "3\n"));
+        }
+
+        private static string TestsFolder([CallerFilePath] string path = "")
+        {
+            return Path.GetDirectoryName(path);
         }
 
         private class OtherGame : GameType
