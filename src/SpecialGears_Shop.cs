@@ -1,4 +1,3 @@
-using System;
 using TaleWorlds.MountAndBlade;
 using TaleWorlds.CampaignSystem;
 using TaleWorlds.CampaignSystem.GameMenus;
@@ -120,41 +119,41 @@ namespace SpecialGears
                 "town_keep",
                 "town_enter_entr_option",
                 "Recruit 5 Veteran Guards (5000{GOLD_ICON})",
-                new GameMenuOption.OnConditionDelegate((MenuCallbackArgs args) =>
+                args =>
                 {
                     args.optionLeaveType = GameMenuOption.LeaveType.Bribe;
                     // The option stays listed but greyed out when gold is below 5000, so the
                     // player sees the price before it is affordable.
                     args.IsEnabled = Hero.MainHero.Gold >= retinueCost;
                     return true;
-                }),
-                new GameMenuOption.OnConsequenceDelegate((MenuCallbackArgs args) =>
+                },
+                args =>
                 {
                     AddSimpleCohort();
-                }), false, 4);
+                }, false, 4);
 
             campaignGameStarter.AddGameMenuOption(
                 "town_keep",
                 "town_enter_entr_option",
                 "Recruit 10 Veteran Guards (10000{GOLD_ICON})",
-                new GameMenuOption.OnConditionDelegate((MenuCallbackArgs args) =>
+                args =>
                 {
                     args.optionLeaveType = GameMenuOption.LeaveType.Bribe;
                     // Same rule as the 5 guard option, at the 10000 price.
                     args.IsEnabled = Hero.MainHero.Gold >= cohortCost;
                     return true;
-                }),
-                new GameMenuOption.OnConsequenceDelegate((MenuCallbackArgs args) =>
+                },
+                args =>
                 {
                     AddEliteCohort();
-                }), false, 5);
+                }, false, 5);
 
             campaignGameStarter.AddGameMenuOption(
                 "town_keep",
                 "armoury",
                 "Access the Kingdom Armoury",
-                new GameMenuOption.OnConditionDelegate(generic_access_on_condition),
-                new GameMenuOption.OnConsequenceDelegate(shop_on_consequence),
+                generic_access_on_condition,
+                shop_on_consequence,
                 false, 99);
 
         }
@@ -238,7 +237,7 @@ namespace SpecialGears
         {
             // The menu options are added once when the session launches, and the listener is not
             // saved with the game.
-            CampaignEvents.OnSessionLaunchedEvent.AddNonSerializedListener(this, new Action<CampaignGameStarter>(OnSessionLaunched));
+            CampaignEvents.OnSessionLaunchedEvent.AddNonSerializedListener(this, OnSessionLaunched);
         }
 
         //Not needed
